@@ -99,7 +99,7 @@ namespace UnityEngine {
     }
 
     // シーン内のアクティブなオブジェクトだけを探す
-    static List<GameObject> live() => lstAll.Where(g => g.inScene && g.activeInHierarchy).ToList();
+    internal static List<GameObject> live() => lstAll.Where(g => g.inScene && g.activeInHierarchy).ToList();
     public static GameObject Find(string strName) => live().Find(g => g.name == strName);
     public static GameObject FindGameObjectWithTag(string strTag) => live().Find(g => g.tag == strTag);
     public static GameObject[] FindGameObjectsWithTag(string strTag) => live().FindAll(g => g.tag == strTag).ToArray();
@@ -208,7 +208,7 @@ namespace UnityEngine {
       iFrame++;
       dTime += fStep;
       Time.deltaTime = fStep;
-      List<MonoBehaviour> lst = GameObject.lstAll.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.lstComp).OfType<MonoBehaviour>().ToList();
+      List<MonoBehaviour> lst = GameObject.live().SelectMany(g => g.lstComp).OfType<MonoBehaviour>().ToList();
       foreach (MonoBehaviour mb in lst.Where(m => m && m.enabled && !m.bStarted)) {
         mb.bStarted = true;
         if (mb.call("Start") is IEnumerator e) mb.StartCoroutine(e);

@@ -13,8 +13,8 @@ public class TopScene : MonoBehaviour {
   [SerializeField] GameObject goHelp;       // ヘルプ
 
   // アイドル時間
-  float iChkIdolTime = 0;   // 経過時間
-  float iIdolTime = 200f;
+  float fChkIdleTime = 0;   // 経過時間
+  float fIdleTime = 200f;
 
   // load
   void Awake () {
@@ -42,8 +42,8 @@ public class TopScene : MonoBehaviour {
   // 処理起動
 	void Update () {
     // The idle time is never reset in this class, so it keeps counting while help is open.
-    iChkIdolTime += Time.deltaTime;
-    if (iIdolTime <= iChkIdolTime) {
+    fChkIdleTime += Time.deltaTime;
+    if (fIdleTime <= fChkIdleTime) {
       // Once the limit is reached, setMoveScene is called again on every later frame.
       gcAppMng.setMoveScene("OpeningScene");
     }

@@ -16,7 +16,7 @@ public class NGUIUtilScalableUIRoot : MonoBehaviour {
 		{
 			if ( ! gcUiRoot )
 				return 1f;
-			return (float)Screen.height / (float)gcUiRoot.manualHeight;
+			return (float)Screen.height / gcUiRoot.manualHeight;
 		}
 	}
 	
@@ -39,13 +39,13 @@ public class NGUIUtilScalableUIRoot : MonoBehaviour {
 		// 現在のUI変更のために必要なratioを算出する必要変数に入れる。
 		var fitHeight = manualHeight;
 		// WidthはFixedSize定義基準なので、Heightを修正する。
-		var spect = (float)(Screen.height * manualWidth) / (float)(Screen.width * manualHeight);
+		var aspect = (float)(Screen.height * manualWidth) / (Screen.width * manualHeight);
 
-		// widthが大きい場合、heightをwrathWval分大きくする。(これをやらないとheightに合わせられて全体が小さくなる。
-		if ( spect > 1f )
+		// widthが大きい場合、heightをaspect分大きくする。(これをやらないとheightに合わせられて全体が小さくなる。
+		if ( aspect > 1f )
 		{
 			// 現在の倍率分高さを広げる。
-			fitHeight = (int)(fitHeight * spect);
+			fitHeight = (int)(fitHeight * aspect);
 		}
 
 		// 取得した数値からUIに反映する。
@@ -78,13 +78,13 @@ public class NGUIUtilScalableUIRoot : MonoBehaviour {
 
 		// 画面上部及び下部の開放部分を確保する。
 		// 現在のステージのratio取得
-		var ratioVal = gcUiRoot.activeHeight;
+		var activeHeight = gcUiRoot.activeHeight;
 		// Adjustment is skipped while activeHeight is zero or less, which also keeps the division
 		// below from dividing by zero.
-		if ( ratioVal > 0 )
+		if ( activeHeight > 0 )
 		{
 			// UIのratio計算
-			var fUiScaleRatio = 2f / ratioVal;
+			var fUiScaleRatio = 2f / activeHeight;
 
 			// Panelに設定してないのに処理してしまうので、入ってる場合のみの処理にする。
 			if ( goArrPanelUpAdjust.Length != 0 || goArrPanelDownAdjust.Length != 0 )
@@ -109,13 +109,13 @@ public class NGUIUtilScalableUIRoot : MonoBehaviour {
 					// 縮小のケースだと最下部の空白が広すぎてしまうので、座標計算方法を変える。
 					// 何時の計算式をよくよく考えると、縮小＝空白、拡張＝広いの差がある。=>調整必要。
 
-					var fOldScale = fUiScaleRatio - currentScaleRatio;
+					var fScaleDiff = fUiScaleRatio - currentScaleRatio;
 					// The offset is scaled from the change in root scale, so it is zero when the
 					// scale has not moved.
-					var goPanelYPos = 272640 * fOldScale;
-					var goDownPanelYPos = goPanelYPos * -2;
+					var fPanelYPos = 272640 * fScaleDiff;
+					var fDownPanelYPos = fPanelYPos * -2;
 
-					Debug.Log("Kubi=>" + goDownPanelYPos );
+					Debug.Log("Kubi=>" + fDownPanelYPos );
 
 					if ( goArrPanelUpAdjust.Length != 0 )
 					{
@@ -123,7 +123,7 @@ public class NGUIUtilScalableUIRoot : MonoBehaviour {
 						{
 							if ( goArrPanelUpAdjust[i] != null ) 
 							{
-								goArrPanelUpAdjust[i].transform.localPosition = new Vector3(0, goArrPanelUpAdjust[i].transform.localPosition.y + goPanelYPos, 0 );
+								goArrPanelUpAdjust[i].transform.localPosition = new Vector3(0, goArrPanelUpAdjust[i].transform.localPosition.y + fPanelYPos, 0 );
 							}
 						}
 					}
@@ -139,11 +139,11 @@ public class NGUIUtilScalableUIRoot : MonoBehaviour {
 								{
 									// A non-zero y is shifted by half the down offset. A y of
 									// exactly zero is set to the full offset instead.
-									goArrPanelDownAdjust[i].transform.localPosition = new Vector3(0, goArrPanelDownAdjust[i].transform.localPosition.y + goDownPanelYPos / 2, 0 );
+									goArrPanelDownAdjust[i].transform.localPosition = new Vector3(0, goArrPanelDownAdjust[i].transform.localPosition.y + fDownPanelYPos / 2, 0 );
 								}
 								else
 								{
-									goArrPanelDownAdjust[i].transform.localPosition = new Vector3(0, goDownPanelYPos, 0 );
+									goArrPanelDownAdjust[i].transform.localPosition = new Vector3(0, fDownPanelYPos, 0 );
 								}
 							}
 						}

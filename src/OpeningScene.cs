@@ -50,10 +50,8 @@ public class OpeningScene : MonoBehaviour {
     if (!bPrologueEnd) {
       bPrologueEnd = true;
       goFadeInOut = MySystem.MyClass.setInstantiate("GameScene/Common/GameClearFadeInOut");
-      BoxCollider bcFade = goFadeInOut.GetComponent<BoxCollider>();
       // The fade's collider is turned off, so the fade does not block input while it plays.
-      bcFade.enabled = false;
-      bcFade = null;
+      goFadeInOut.GetComponent<BoxCollider>().enabled = false;
       MySystem.MyClass.setParrent(ref goFadeInOut, ref gcAppMng.goMainPanel, new Vector3(1f,1f,1f), new Vector3(0f,0f,0f));
 
       StartCoroutine("scPrologueSkip");
@@ -83,7 +81,7 @@ public class OpeningScene : MonoBehaviour {
       // screen went black let the transition happen partway through the fade.
       MySystem.MyClass.setBm( ref listObjPrologue , "setMoveScene" , EnBtnTarget.Manager , new string[] {"TopScene"} , false ); // 画面を黒くなるの待ち途中に遷移してしまったのでフェードアウトより先に次画面を呼ぶ。
 
-    yield return new WaitForSeconds(1.5f);
+    yield return new WaitForSeconds(fEffectWaitTime);
 
       // s1
       goTextEffect = MySystem.MyClass.setInstantiate("Opening/Effect1");
@@ -129,7 +127,7 @@ public class OpeningScene : MonoBehaviour {
       
     yield return new WaitForSeconds(3f);
 
-    // Total time here is about 1.1 + 1.5 + 4×1.2 + 3×1.5 + 3, which comes to 14.9 seconds after
+    // Total time here is about 1.1 + 4×1.5 + 4×1.2 + 3, which comes to 14.9 seconds after
     // the skip.
     gcAppMng.setMoveScene("TopScene");
   }
